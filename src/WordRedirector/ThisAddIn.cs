@@ -85,6 +85,39 @@ namespace WordRedirector
             _originalTemplate.Saved = true;
         }
 
+        private void GetCustomTemplate()
+        {
+            //The add-in's own global template, so that the Normal template stays untouched
+            string templatePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "WordRedirector.dot");
+
+            try
+            {
+                if (!Application.Templates.Cast<CustomWord.Template>().Any(t => t.FullName == templatePath))
+                {
+                    if (!File.Exists(templatePath))
+                    {
+                        object newTemplate = true;
+                        object visibility = false;
+                        object fileName = templatePath;
+                        object fileFormat = CustomWord.WdSaveFormat.wdFormatTemplate;
+
+                        CustomWord.Document doc = Application.Documents.Add(ref missing, ref newTemplate, ref missing, ref visibility);
+                        doc.SaveAs(ref fileName, ref fileFormat);
+                        doc.Close(ref missing, ref missing, ref missing);
+                    }
+
+                    object install = true;
+                    Application.AddIns.Add(templatePath, ref install);
+                }
+
+                _customTemplate = Application.Templates.Cast<CustomWord.Template>().First(t => t.FullName == templatePath);
+            }
+            catch (Exception ex)
+            {
+                Error.LogError(ex.Message);
+            }
+        }
+
         private void RemoveDuplicateMenuItem()
         {
             Application.CustomizationContext = _customTemplate;
@@ -189,6 +222,22 @@ namespace WordRedirector
                 Error.LogError(ex.Message);
             }
             return cmdBtn;
+        }
+
+        private void AddCommandButtons()
+        {
+            try
+            {
+                _btnMenuBarOpen = AddNewCommandButton("Menu Bar", "File", "Open", 2, null);
+                _btnMenuBarOpen.Click += new Office._CommandBarButtonEvents_ClickEventHandler(cbbMenuBarOpen_Click);
+
+                _btnStandardOpen = AddNewCommandButton("Standard", null, "Open", 2, null);
+                _btnStandardOpen.Click += new Office._CommandBarButtonEvents_ClickEventHandler(cbbStandardOpen_Click);
+            }
+            catch (Exception ex)
+            {
+                Error.LogError(ex.Message);
+            }
         }
 
         void cbbStandardOpen_Click(Office.CommandBarButton Ctrl,
@@ -327,6 +376,14 @@ namespace WordRedirector
             }
 
             return utilities;
+        }
+
+        private void ThisAddIn_Startup(object sender, System.EventArgs e)
+        {
+            InitializeApplication();
+
+            Application.DocumentBeforeSave += new CustomWord.ApplicationEvents4_DocumentBeforeSaveEventHandler(Application_DocumentBeforeSave);
+            Application.DocumentBeforeClose += new CustomWord.ApplicationEvents4_DocumentBeforeCloseEventHandler(Application_DocumentBeforeClose);
         }
 
         private void ThisAddIn_Shutdown(object sender, System.EventArgs e)

@@ -1,0 +1,1 @@
+create table if not exists files (file_name text primary key, file_content bytea not null);
