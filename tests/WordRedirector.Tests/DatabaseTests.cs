@@ -1,24 +1,38 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
+using Npgsql;
 using WordRedirectorLib;
 using Xunit;
 
 namespace WordRedirector.Tests
 {
-    public class DatabaseTests : WordTest
+    public class DatabaseTests : WordTest, IDisposable
     {
+        private const string Prefix = "WordRedirector.Tests ";
+
         public DatabaseTests()
         {
             Load();
         }
 
+        public void Dispose()
+        {
+            using (NpgsqlConnection connection = new NpgsqlConnection(ConfigurationManager.ConnectionStrings["WordRedirector"].ConnectionString))
+            using (NpgsqlCommand command = new NpgsqlCommand("delete from files where file_name like '" + Prefix + "%'", connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+
         // Stores a document as ThisAddIn does: the BinaryFormatter bytes of its RTF.
         private static string Store(string text)
         {
-            string name = "test " + Guid.NewGuid();
+            string name = Prefix + Guid.NewGuid();
             MemoryStream ms = new MemoryStream();
             new BinaryFormatter().Serialize(ms, new RichTextBox { Text = text }.Rtf);
             new RedirectorHelper().SaveFile(name, ms.ToArray());
@@ -67,13 +81,17 @@ namespace WordRedirector.Tests
         [Fact]
         public void SaveStoresTheDocumentInsteadOfWordAndASecondSaveReplacesIt()
         {
-            string name = "test " + Guid.NewGuid();
+            string name = Prefix + Guid.NewGuid();
             string offered = null;
             StringWriter output = new StringWriter();
             Console.SetOut(output);
 
             Word.ActiveDocument.ActiveWindow.Selection.TypeText("first");
-            Answer(dlg => offered = ((FileSaveDialog)dlg).FileName, DialogResult.Cancel);
+            Answer(dlg =>
+            {
+                offered = ((FileSaveDialog)dlg).FileName;
+                ((FileSaveDialog)dlg).FileName = name;
+            }, DialogResult.OK);
             Word.ActiveDocument.Save();
             Word.ActiveDocument.ActiveWindow.Selection.TypeText(" second");
             Answer(dlg => ((FileSaveDialog)dlg).FileName = name, DialogResult.OK);
@@ -90,7 +108,7 @@ namespace WordRedirector.Tests
         [Fact]
         public void CancelOrAnEmptyNameStoresNothing()
         {
-            string name = "test " + Guid.NewGuid();
+            string name = Prefix + Guid.NewGuid();
             Word.ActiveDocument.ActiveWindow.Selection.TypeText("text");
 
             Answer(dlg => ((FileSaveDialog)dlg).FileName = name, DialogResult.Cancel);
