@@ -33,8 +33,7 @@ namespace WordHost
                     {
                         case "click":
                             string[] names = command[1].Split('/');
-                            CommandBar bar = names[0] == "File" ? ((CommandBarPopup)word.CommandBars["Menu Bar"].Controls["File"]).CommandBar : word.CommandBars[names[0]];
-                            ((CommandBarButton)bar.Controls[names[1]]).Execute();
+                            ((CommandBarButton)Bar(word, names[0]).Controls[names[1]]).Execute();
                             break;
                         case "type":
                             doc.ActiveWindow.Selection.TypeText(command[1]);
@@ -66,11 +65,16 @@ namespace WordHost
 
         private static void PrintBars(Application word)
         {
-            CommandBar file = ((CommandBarPopup)word.CommandBars["Menu Bar"].Controls["File"]).CommandBar;
-            foreach (CommandBar bar in new[] { file, word.CommandBars["Standard"] })
+            foreach (CommandBar bar in new[] { Bar(word, "File"), Bar(word, "Standard") })
             {
                 Console.WriteLine(bar.Name + ": " + string.Join(", ", bar.Controls.Select(control => control.Caption)));
             }
+        }
+
+        // The File menu is a popup on "Menu Bar"; other names are bars of their own.
+        private static CommandBar Bar(Application word, string name)
+        {
+            return name == "File" ? ((CommandBarPopup)word.CommandBars["Menu Bar"].Controls["File"]).CommandBar : word.CommandBars[name];
         }
     }
 }
