@@ -114,6 +114,8 @@ namespace WordRedirector
             }
             catch (Exception ex)
             {
+                //Without a template of its own the add-in's bar changes go to the original one
+                _customTemplate = _originalTemplate;
                 Error.LogError(ex.Message);
             }
         }
@@ -283,11 +285,17 @@ namespace WordRedirector
 
         private void Application_DocumentBeforeClose(CustomWord.Document Doc, ref bool Cancel)
         {
+            //Unsaved changes are offered to the database first, through DocumentBeforeSave
+            if (!Doc.Saved)
+            {
+                Doc.Save();
+            }
+
             //Force Word not to close and save the document, since it's closing would also
             //kill our application. So set the saved property to true, so that Word does not
             //try to close it.
 
-            Application.ActiveDocument.Saved = true;
+            Doc.Saved = true;
         }
 
         private void LoadFile(String fileName, object fileContent)
@@ -323,14 +331,14 @@ namespace WordRedirector
 
         private void Application_DocumentBeforeSave(CustomWord.Document Doc, ref bool SaveAsUI, ref bool Cancel)
         {
-            Application.ActiveDocument.Saved = true;
+            Doc.Saved = true;
             Cancel = true;
 
             try
             {
                 //Save the file to database
                 FileSaveDialog dlg = new FileSaveDialog();
-                dlg.FileName = Application.ActiveDocument.ActiveWindow.Caption;
+                dlg.FileName = Doc.ActiveWindow.Caption;
 
                 DialogResult result = dlg.ShowDialog();
 
@@ -339,8 +347,8 @@ namespace WordRedirector
 
                 string fileName = dlg.FileName;
 
-                Application.ActiveDocument.ActiveWindow.Selection.WholeStory();
-                Application.ActiveDocument.ActiveWindow.Selection.Copy();
+                Doc.ActiveWindow.Selection.WholeStory();
+                Doc.ActiveWindow.Selection.Copy();
 
                 IDataObject data = Clipboard.GetDataObject();
                 object documentContent = data.GetData(DataFormats.Rtf);

@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using Npgsql;
@@ -39,8 +41,8 @@ namespace WordRedirectorLib
                     command.Parameters.AddWithValue("name", dlg.FileName);
                     byte[] content = (byte[])command.ExecuteScalar();
 
-                    //Deserialize what the save side serialized
-                    return new DbFile { FileName = dlg.FileName, FileContent = new BinaryFormatter().Deserialize(new MemoryStream(content)) };
+                    //Deserialize what the save side serialized: the RTF text, and no other type
+                    return new DbFile { FileName = dlg.FileName, FileContent = new BinaryFormatter { Binder = new TextOnlyBinder() }.Deserialize(new MemoryStream(content)) };
                 }
             }
         }
@@ -55,6 +57,15 @@ namespace WordRedirectorLib
                 command.Parameters.AddWithValue("name", fileName);
                 command.Parameters.AddWithValue("content", content);
                 command.ExecuteNonQuery();
+            }
+        }
+
+        // A string needs no binding; any other type in the stored bytes is refused.
+        private class TextOnlyBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                throw new SerializationException("The stored document is not text: " + typeName);
             }
         }
     }

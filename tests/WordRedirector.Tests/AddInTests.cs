@@ -1,4 +1,4 @@
-using System.Windows.Forms;
+using System.IO;
 using WordRedirectorLib;
 using Xunit;
 using Word = Microsoft.Office.Interop.Word;
@@ -16,23 +16,6 @@ namespace WordRedirector.Tests
             Assert.Equal("New, Open, Save", Captions(Bar("Standard")));
             Assert.Equal(0, Word.Options.SaveInterval);
             Assert.EndsWith("WordRedirector.dot", Word.CustomizationContext.FullName);
-        }
-
-        [Fact]
-        public void ClosingAChangedDocumentClosesItWithoutSaving()
-        {
-            Load();
-            Word.Document doc = Word.ActiveDocument;
-            doc.ActiveWindow.Selection.TypeText("changed");
-            bool asked = false;
-
-            using (Answer(dlg => asked = true, DialogResult.Cancel))
-            {
-                doc.Close(ref Missing, ref Missing, ref Missing);
-            }
-
-            Assert.False(asked);
-            Assert.DoesNotContain(doc, Word.Documents);
         }
 
         [Fact]
@@ -69,6 +52,25 @@ namespace WordRedirector.Tests
 
             Assert.Equal("New, Open, Save", Captions(Bar("Standard")));
             Assert.Contains("There is no Open... on Standard", ErrorLog().Substring(log.Length));
+        }
+
+        [Fact]
+        public void ATemplateThatCannotBeMadeStillLeavesTheAddInsOpen()
+        {
+            string template = Path.Combine(Path.GetDirectoryName(typeof(ThisAddIn).Assembly.Location), "WordRedirector.dot");
+            File.Delete(template);
+            Directory.CreateDirectory(template);
+            try
+            {
+                Load();
+            }
+            finally
+            {
+                Directory.Delete(template);
+            }
+
+            Assert.Equal("New..., Open, Close, Save", Captions(Bar("File")));
+            Assert.Equal("New, Open, Save", Captions(Bar("Standard")));
         }
     }
 }

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Npgsql;
 using WordRedirectorLib;
 using Xunit;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace WordRedirector.Tests
 {
@@ -103,6 +104,31 @@ namespace WordRedirector.Tests
             Assert.DoesNotContain("to disk", output.ToString());
             Assert.Equal(name, Word.ActiveDocument.ActiveWindow.Caption);
             Assert.Equal("first second", Word.ActiveDocument.Body.Text.TrimEnd());
+        }
+
+        [Fact]
+        public void ClosingAChangedDocumentThatIsNotActiveOffersToStoreIt()
+        {
+            string name = Prefix + Guid.NewGuid();
+            string offered = null;
+            Word.Document closed = Word.ActiveDocument;
+            closed.ActiveWindow.Selection.TypeText("closed text");
+            Word.Documents.Add(ref Missing, ref Missing, ref Missing, ref Missing).ActiveWindow.Selection.TypeText("active text");
+            Word.Document active = Word.ActiveDocument;
+
+            Answer(dlg =>
+            {
+                offered = ((FileSaveDialog)dlg).FileName;
+                ((FileSaveDialog)dlg).FileName = name;
+            }, DialogResult.OK);
+            closed.Close(ref Missing, ref Missing, ref Missing);
+            Answer(dlg => FileList(dlg).SelectedItem = name, DialogResult.OK);
+            Click("Standard", "Open");
+
+            Assert.Equal("Document1", offered);
+            Assert.DoesNotContain(closed, Word.Documents);
+            Assert.False(active.Saved);
+            Assert.Equal("closed text", Word.ActiveDocument.Body.Text.TrimEnd());
         }
 
         [Fact]
