@@ -396,10 +396,10 @@ namespace WordRedirector
 
         private void ThisAddIn_Shutdown(object sender, System.EventArgs e)
         {
-            RestoreOrigialMenuItems();
+            RestoreOriginalMenuItems();
         }
 
-        private void RestoreOrigialMenuItems()
+        private void RestoreOriginalMenuItems()
         {
             Application.CustomizationContext = _originalTemplate;
             Office.CommandBar cmdBar;
