@@ -300,22 +300,17 @@ namespace WordRedirector
 
         private void LoadFile(String fileName, object fileContent)
         {
-            object missing = System.Reflection.Missing.Value;
-            object value = Type.Missing;
-            object visibility = false;
-            object useActiveDoc = true;
-
-
-            CustomWord.Application app = Application;
+            object newTemplate = false;
+            object visibility = true;
 
             //Add a new document to host the input opened via the ctrl + o
-            CustomWord.Document doc = app.Documents.Add(ref missing, ref visibility, ref value, ref useActiveDoc);
+            CustomWord.Document doc = Application.Documents.Add(ref missing, ref newTemplate, ref missing, ref visibility);
 
             //Name the document to what the actual document name which will be visible as the caption
             //in the title bar
-            app.ActiveDocument.ActiveWindow.Caption = fileName;
+            Application.ActiveDocument.ActiveWindow.Caption = fileName;
 
-            app.Visible = true;
+            Application.Visible = true;
             doc.Activate();
 
             Clipboard.SetData(DataFormats.Rtf, fileContent);
