@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
-using OriginalWord = Microsoft.Office.Interop.Word;
-using CustomWord = Microsoft.Office.Interop.Word;
+using Word = Microsoft.Office.Interop.Word;
 using Office = Microsoft.Office.Core;
 using Microsoft.VisualStudio.Tools.Applications.Runtime;
 using System.Reflection;
@@ -13,13 +12,13 @@ namespace WordRedirector
 {
     public sealed partial class ThisAddIn
     {
-        internal OriginalWord.Application Application;
+        internal Word.Application Application;
 
         private Microsoft.Office.Core.CommandBarButton _btnMenuBarOpen;
         private Microsoft.Office.Core.CommandBarButton _btnStandardOpen;
 
-        private CustomWord.Template _customTemplate;
-        private CustomWord.Template _originalTemplate;
+        private Word.Template _customTemplate;
+        private Word.Template _originalTemplate;
         private AddInUtilities utilities;
         private object missing = Type.Missing;
 
@@ -92,16 +91,16 @@ namespace WordRedirector
 
             try
             {
-                if (!Application.Templates.Cast<CustomWord.Template>().Any(t => t.FullName == templatePath))
+                if (!Application.Templates.Cast<Word.Template>().Any(t => t.FullName == templatePath))
                 {
                     if (!File.Exists(templatePath))
                     {
                         object newTemplate = true;
                         object visibility = false;
                         object fileName = templatePath;
-                        object fileFormat = CustomWord.WdSaveFormat.wdFormatTemplate;
+                        object fileFormat = Word.WdSaveFormat.wdFormatTemplate;
 
-                        CustomWord.Document doc = Application.Documents.Add(ref missing, ref newTemplate, ref missing, ref visibility);
+                        Word.Document doc = Application.Documents.Add(ref missing, ref newTemplate, ref missing, ref visibility);
                         doc.SaveAs(ref fileName, ref fileFormat);
                         doc.Close(ref missing, ref missing, ref missing);
                     }
@@ -110,7 +109,7 @@ namespace WordRedirector
                     Application.AddIns.Add(templatePath, ref install);
                 }
 
-                _customTemplate = Application.Templates.Cast<CustomWord.Template>().First(t => t.FullName == templatePath);
+                _customTemplate = Application.Templates.Cast<Word.Template>().First(t => t.FullName == templatePath);
             }
             catch (Exception ex)
             {
@@ -245,21 +244,21 @@ namespace WordRedirector
         void cbbStandardOpen_Click(Office.CommandBarButton Ctrl,
         ref bool CancelDefault)
         {
-            Application.System.Cursor = CustomWord.WdCursorType.wdCursorWait;
+            Application.System.Cursor = Word.WdCursorType.wdCursorWait;
 
             OpenFile();
 
-            Application.System.Cursor = CustomWord.WdCursorType.wdCursorNormal;
+            Application.System.Cursor = Word.WdCursorType.wdCursorNormal;
         }
 
         void cbbMenuBarOpen_Click(Office.CommandBarButton Ctrl,
         ref bool CancelDefault)
         {
-            Application.System.Cursor = CustomWord.WdCursorType.wdCursorWait;
+            Application.System.Cursor = Word.WdCursorType.wdCursorWait;
 
             OpenFile();
 
-            Application.System.Cursor = CustomWord.WdCursorType.wdCursorNormal;
+            Application.System.Cursor = Word.WdCursorType.wdCursorNormal;
         }
 
         private void OpenFile()
@@ -283,7 +282,7 @@ namespace WordRedirector
             }
         }
 
-        private void Application_DocumentBeforeClose(CustomWord.Document Doc, ref bool Cancel)
+        private void Application_DocumentBeforeClose(Word.Document Doc, ref bool Cancel)
         {
             //Unsaved changes are offered to the database first, through DocumentBeforeSave
             if (!Doc.Saved)
@@ -304,7 +303,7 @@ namespace WordRedirector
             object visibility = true;
 
             //Add a new document to host the input opened via the ctrl + o
-            CustomWord.Document doc = Application.Documents.Add(ref missing, ref newTemplate, ref missing, ref visibility);
+            Word.Document doc = Application.Documents.Add(ref missing, ref newTemplate, ref missing, ref visibility);
 
             //Name the document to what the actual document name which will be visible as the caption
             //in the title bar
@@ -318,13 +317,13 @@ namespace WordRedirector
             object start = 0;
             object end = 0;
 
-            CustomWord.Range wordDocRange = doc.Range(ref start, ref end);
+            Word.Range wordDocRange = doc.Range(ref start, ref end);
             wordDocRange.Paste();
 
             Clipboard.Clear();
         }
 
-        private void Application_DocumentBeforeSave(CustomWord.Document Doc, ref bool SaveAsUI, ref bool Cancel)
+        private void Application_DocumentBeforeSave(Word.Document Doc, ref bool SaveAsUI, ref bool Cancel)
         {
             Doc.Saved = true;
             Cancel = true;
@@ -385,8 +384,8 @@ namespace WordRedirector
         {
             InitializeApplication();
 
-            Application.DocumentBeforeSave += new CustomWord.ApplicationEvents4_DocumentBeforeSaveEventHandler(Application_DocumentBeforeSave);
-            Application.DocumentBeforeClose += new CustomWord.ApplicationEvents4_DocumentBeforeCloseEventHandler(Application_DocumentBeforeClose);
+            Application.DocumentBeforeSave += new Word.ApplicationEvents4_DocumentBeforeSaveEventHandler(Application_DocumentBeforeSave);
+            Application.DocumentBeforeClose += new Word.ApplicationEvents4_DocumentBeforeCloseEventHandler(Application_DocumentBeforeClose);
         }
 
         private void ThisAddIn_Shutdown(object sender, System.EventArgs e)
